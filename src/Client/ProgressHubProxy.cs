@@ -1,0 +1,146 @@
+using BraviDor.Data.Api;
+using BraviDor.Data.BusinessObjects.Utilities;
+using BraviDor.Data.EventArgs;
+using BraviDor.Data.Threading;
+using Microsoft.AspNet.SignalR.Client;
+using Newtonsoft.Json;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace BraviDor.Data.BusinessObjects.Client
+{
+    /// <summary>
+    /// Listens on the data service's ProgressHub for progress and completion messages of one
+    /// registered task.
+    /// </summary>
+    public class ProgressHubProxy
+    {
+        #region Properties
+
+        protected IProgress<ProgressInfo> Progress { get; set; }
+
+        protected CancellationToken CancellationToken { get; set; }
+
+        protected IHubProxy HubProxy { get; set; }
+
+        protected bool IsTaskCompleted { get; set; }
+
+        public IAmTaskResult TaskResult { get; private set; }
+
+        #endregion
+
+        #region Events
+
+        public event EventHandler ProgressChanged;
+
+        public event EventHandler TaskCompleted;
+
+        #endregion
+
+        /// <summary>
+        /// Lets subclasses set up without connecting to the hub.
+        /// </summary>
+        protected ProgressHubProxy() { }
+
+        public ProgressHubProxy(IProgress<ProgressInfo> progress, CancellationToken cancellationToken)
+        {
+            Progress = progress;
+            CancellationToken = cancellationToken;
+            ConnectToSignalRHub();
+        }
+
+        protected void ConnectToSignalRHub()
+        {
+            var hub = new HubConnection(DataPortalWebApiUrl.BaseAddress.ToString());
+            HubProxy = hub.CreateHubProxy("ProgressHub");
+            // Blocks until the connection is up, so the handlers below are attached to a started
+            // connection.
+            hub.Start().Wait();
+            HubProxy.On<string>("SendProgress", OnProgressSent);
+            HubProxy.On<string>("OnCompleted", OnCompleted);
+        }
+
+        protected void OnProgressSent(string progressJson)
+        {
+            var progressEventArgs = JsonConvert.DeserializeObject<ProgressInfo>(progressJson);
+            Progress.Report(progressEventArgs);
+        }
+
+        protected virtual void OnCompleted(string resultJson)
+        {
+            // Deserializing to an interface type relies on type information in the JSON; the
+            // generic subclass uses the product's deserializer settings for that.
+            var result = JsonConvert.DeserializeObject<IAmTaskResult>(resultJson);
+            TaskResult = result;
+            IsTaskCompleted = true;
+        }
+
+        public async Task RegisterTask(string taskId)
+        {
+            bool succeeded = false;
+            int tryCount = 0;
+            // At most three attempts; after each of the first two failures the hub connection is
+            // rebuilt and the third failure is rethrown.
+            do
+            {
+                try
+                {
+                    tryCount++;
+                    await HubProxy.Invoke("RegisterTask", taskId);
+                    succeeded = true;
+                }
+                catch (Exception)
+                {
+                    if (tryCount == 3) throw;
+                    // Reconnecting replaces HubProxy with a new connection whose handlers are
+                    // attached again.
+                    ConnectToSignalRHub();
+                }
+            } while (!succeeded && tryCount < 3);
+        }
+
+        public void OnProgressChanged(System.EventArgs e)
+        {
+            ProgressChanged?.Invoke(this, e);
+        }
+
+        public void OnTaskCompleted(System.EventArgs e)
+        {
+            TaskCompleted?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// Polls every 500 ms until OnCompleted sets the flag; cancelling the token ends the wait
+        /// by throwing from Task.Delay.
+        /// </summary>
+        public async Task Wait()
+        {
+            while (!IsTaskCompleted)
+            {
+                await Task.Delay(500, CancellationToken);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Hides the base TaskResult with a typed one; through a base reference, TaskResult stays null
+    /// because only this property is set.
+    /// </summary>
+    public class ProgressHubProxy<TResult> : ProgressHubProxy
+    {
+        #region Properties
+
+        public new AmTaskResult<TResult> TaskResult { get; private set; }
+
+        #endregion
+
+        public ProgressHubProxy(IProgress<ProgressInfo> progress, CancellationToken cancellationToken) : base(progress, cancellationToken) { }
+
+        protected override void OnCompleted(string resultJson)
+        {
+            TaskResult = JsonConvert.DeserializeObject<AmTaskResult<TResult>>(resultJson, AmJsonSerializerSettings.GetDeserializerSettings());
+            IsTaskCompleted = true;
+        }
+    }
+}
