@@ -8,7 +8,6 @@ using BraviDor.Data.BusinessObjects.Validation;
 using BraviDor.Data.BusinessObjects.Validation.Attributes;
 using BraviDor.Data.BusinessObjects.Validation.Rules;
 using BraviDor.Data.Types;
-using BraviDor.Data.Types.Icons;
 
 namespace BraviDor.Data.BusinessObjects
 {

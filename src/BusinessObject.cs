@@ -5,7 +5,6 @@ using BraviDor.Data.BusinessObjects.Server.ServiceContracts;
 using BraviDor.Data.BusinessObjects.Validation;
 using BraviDor.Data.BusinessObjects.Validation.Attributes;
 using BraviDor.Data.Types;
-using BraviDor.Data.Types.Icons;
 using Newtonsoft.Json;
 
 namespace BraviDor.Data.BusinessObjects

@@ -5,7 +5,6 @@ using BraviDor.Data.BusinessObjects.Locking;
 using BraviDor.Data.BusinessObjects.Server.ServiceContracts;
 using BraviDor.Data.Exceptions;
 using BraviDor.Data.Types;
-using BraviDor.Data.Types.Icons;
 
 namespace BraviDor.Data.BusinessObjects
 {

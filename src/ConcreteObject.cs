@@ -4,7 +4,6 @@ using BraviDor.Data.BusinessObjects.Exceptions;
 using BraviDor.Data.BusinessObjects.Locking;
 using BraviDor.Data.BusinessObjects.Server.ServiceContracts;
 using BraviDor.Data.Exceptions;
-using BraviDor.Data.Types.Icons;
 using System;
 
 namespace BraviDor.Data.BusinessObjects

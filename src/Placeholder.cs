@@ -2,7 +2,6 @@ using BraviDor.Data.BusinessObjects.Cache;
 using Newtonsoft.Json;
 using System;
 using BraviDor.Data.Types;
-using BraviDor.Data.Types.Icons;
 
 namespace BraviDor.Data.BusinessObjects
 {

@@ -73,9 +73,10 @@ namespace BraviDor.Data.BusinessObjects.Client
 
             foreach (var fileInfo in files)
             {
-                // Splitting on backslash assumes Windows-style paths; the relative layout under
-                // the upload root is rebuilt from these parts.
-                List<string> directoryParts = fileInfo.DirectoryName.Split('\\').ToList();
+                // The file's full path is split on the platform's directory separator; the
+                // relative layout under the upload root, file name included, is rebuilt from these
+                // parts.
+                List<string> directoryParts = fileInfo.FullName.Split(Path.DirectorySeparatorChar).ToList();
                 // Finds the first part equal to the root folder's name, so a parent folder with
                 // the same name earlier in the path would be matched instead.
                 int folderStartIndex = directoryParts.FindIndex(p => p == folderInfo.Name);
@@ -102,7 +103,7 @@ namespace BraviDor.Data.BusinessObjects.Client
             return folderName;
         }
 
-        private async Task CopyFilesAsync(FileStream source, FileStream destination, IProgress<ProgressInfo> progress, CancellationToken cancellationToken, string actionName)
+        internal static async Task CopyFilesAsync(Stream source, Stream destination, IProgress<ProgressInfo> progress, CancellationToken cancellationToken, string actionName)
         {
             // An empty source never enters the division below, because the first read returns 0
             // and the loop ends at once.

@@ -69,9 +69,9 @@ namespace BraviDor.Data.BusinessObjects.Client
 
         protected virtual void OnCompleted(string resultJson)
         {
-            // Deserializing to an interface type relies on type information in the JSON; the
-            // generic subclass uses the product's deserializer settings for that.
-            var result = JsonConvert.DeserializeObject<IAmTaskResult>(resultJson);
+            // Deserializing to an interface type relies on the type information in the JSON,
+            // which the product's deserializer settings read.
+            var result = JsonConvert.DeserializeObject<IAmTaskResult>(resultJson, AmJsonSerializerSettings.GetDeserializerSettings());
             TaskResult = result;
             IsTaskCompleted = true;
         }

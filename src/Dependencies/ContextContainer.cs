@@ -20,7 +20,7 @@ namespace BraviDor.Data.BusinessObjects.Dependencies
         public ContextContainer()
         {
             RegisterContext<IComplexValidationContainer>(new DefaultValidationContainer());
-            RegisterContext<IDataPortalServer>(new LocalDataPortal());
+            RegisterContext<IDataPortalServer>(new DataPortalServer());
         }
 
         /// <summary>

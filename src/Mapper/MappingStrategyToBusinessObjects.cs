@@ -4,7 +4,6 @@ namespace BraviDor.Data.BusinessObjects.Mapper
     using System.Collections;
     using System.Collections.Generic;
 
-    using AM.Data.Types;
 
     /// <summary>
     /// Maps BraviDor BusinessObjects models 

@@ -4,7 +4,6 @@ namespace BraviDor.Data.BusinessObjects.Server
     using System.Threading;
     using System.Threading.Tasks;
 
-    using AM.Data.Types;
 
     using BraviDor.Data.BusinessObjects.Actions;
     using BraviDor.Data.BusinessObjects.Exceptions;

@@ -2,9 +2,7 @@ namespace BraviDor.Data.BusinessObjects.Validation.Attributes
 {
     using System;
 
-    using AM.Data.Types;
 
-    using BraviDor.Data.BusinessObjects.Properties;
     using BraviDor.Data.BusinessObjects.Validation.Rules;
 
     /// <summary>

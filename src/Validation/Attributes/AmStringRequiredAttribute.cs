@@ -2,7 +2,6 @@ namespace BraviDor.Data.BusinessObjects.Validation.Attributes
 {
     using System;
 
-    using BraviDor.Data.BusinessObjects.Properties;
     using BraviDor.Data.BusinessObjects.Validation.Rules;
 
     /// <summary>
