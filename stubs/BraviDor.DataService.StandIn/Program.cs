@@ -20,11 +20,13 @@ namespace BraviDor.DataService.StandIn
         {
             WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
             builder.Services.AddSingleton<ProgressHub>();
+            builder.Services.AddSingleton<VMWareApi>();
             WebApplication app = builder.Build();
             var hub = app.Services.GetRequiredService<ProgressHub>();
             hub.Map(app);
             DataPortalApi.Map(app, hub);
             FileApi.Map(app);
+            app.Services.GetRequiredService<VMWareApi>().Map(app, hub);
             return app;
         }
     }
