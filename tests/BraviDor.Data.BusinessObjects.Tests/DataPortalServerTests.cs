@@ -15,7 +15,7 @@ namespace BraviDor.Data.BusinessObjects.Tests
     {
         private static readonly IDataPortalServer Server = ApplicationContext.Current.GetContext<IDataPortalServer>();
 
-        private static DataPortalRequest Request(object request, Guid environmentId = default)
+        internal static DataPortalRequest Request(object request, Guid environmentId = default)
         {
             return new DataPortalRequest(request, new ContextInfo(environmentId, "tester"));
         }

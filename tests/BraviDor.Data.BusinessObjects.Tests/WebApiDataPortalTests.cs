@@ -10,6 +10,7 @@ using BraviDor.Data.BusinessObjects.Server;
 using BraviDor.Data.BusinessObjects.Server.ServiceContracts;
 using BraviDor.Data.Domain.Tests;
 using Xunit;
+using static BraviDor.Data.BusinessObjects.Tests.DataPortalServerTests;
 
 namespace BraviDor.Data.BusinessObjects.Tests
 {
@@ -37,11 +38,6 @@ namespace BraviDor.Data.BusinessObjects.Tests
 
             Assert.Equal("copying", progress.Reports.Single().Text);
             Assert.False(proxy.TaskResult.IsFaulted);
-        }
-
-        private static DataPortalRequest Request(object request)
-        {
-            return new DataPortalRequest(request, new ContextInfo(Guid.Empty, "tester"));
         }
 
         private static CancellationToken Timeout => new CancellationTokenSource(TimeSpan.FromSeconds(20)).Token;
