@@ -79,13 +79,13 @@ namespace BraviDor.DataService.StandIn
             if (_taskConnections.TryGetValue(taskId, out string connectionId) && _connections.TryGetValue(connectionId, out Channel<string> channel))
             {
                 var invocation = new JObject { ["H"] = HubName, ["M"] = method, ["A"] = new JArray(argument) };
-                channel.Writer.TryWrite(CreateMessage(new JArray(invocation)));
+                channel.Writer.TryWrite(CreateMessage(new JArray(invocation)).ToString(Formatting.None));
             }
         }
 
-        private string CreateMessage(JArray messages)
+        private JObject CreateMessage(JArray messages)
         {
-            return new JObject { ["C"] = Interlocked.Increment(ref _messageId).ToString(), ["M"] = messages }.ToString(Formatting.None);
+            return new JObject { ["C"] = Interlocked.Increment(ref _messageId).ToString(), ["M"] = messages };
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace BraviDor.DataService.StandIn
                 try
                 {
                     await WriteEvent(context, "initialized", stopping.Token);
-                    var initialization = JObject.Parse(CreateMessage(new JArray()));
+                    JObject initialization = CreateMessage(new JArray());
                     initialization["S"] = 1;
                     await WriteEvent(context, initialization.ToString(Formatting.None), stopping.Token);
                     await foreach (string message in channel.Reader.ReadAllAsync(stopping.Token))

@@ -32,13 +32,13 @@ namespace BraviDor.DataService.StandIn
         /// </summary>
         public const string Removed = "Removed";
 
-        public List<VirtualMachineTemplate> Templates { get; } = Named<VirtualMachineTemplate>("Windows Server 2019", "Ubuntu 22.04");
+        public List<VirtualMachineTemplate> Templates { get; } = new List<VirtualMachineTemplate> { new VirtualMachineTemplate { Name = "Windows Server 2019" }, new VirtualMachineTemplate { Name = "Ubuntu 22.04" } };
 
-        public List<Host> Hosts { get; } = Named<Host>("esx01", "esx02");
+        public List<Host> Hosts { get; } = new List<Host> { new Host { Name = "esx01" }, new Host { Name = "esx02" } };
 
-        public List<DataStore> DataStores { get; } = Named<DataStore>("datastore1", "ssd01");
+        public List<DataStore> DataStores { get; } = new List<DataStore> { new DataStore { Name = "datastore1" }, new DataStore { Name = "ssd01" } };
 
-        public List<NetworkInfo> Networks { get; } = Named<NetworkInfo>("VM Network", "Backup");
+        public List<NetworkInfo> Networks { get; } = new List<NetworkInfo> { new NetworkInfo { Name = "VM Network" }, new NetworkInfo { Name = "Backup" } };
 
         /// <summary>
         /// The virtual machines created through the stand-in, by name, ignoring case.
@@ -127,16 +127,6 @@ namespace BraviDor.DataService.StandIn
         private static string Route(string relativeUrl) => "/" + relativeUrl;
 
         private static IResult Json(object value) => Results.Text(JsonConvert.SerializeObject(value), "application/json");
-
-        private static List<T> Named<T>(params string[] names) where T : new()
-        {
-            return names.Select(name =>
-            {
-                var item = new T();
-                typeof(T).GetProperty("Name").SetValue(item, name);
-                return item;
-            }).ToList();
-        }
 
         private static async Task<T> Read<T>(HttpRequest request)
         {
