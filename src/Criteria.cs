@@ -35,6 +35,7 @@ namespace BraviDor.Data.BusinessObjects
         /// <summary>
         /// Environment id value.
         /// </summary>
+        [DataMember]
         public string EnvironmentId { get; set; }
 
         /// <summary>
@@ -89,8 +90,7 @@ namespace BraviDor.Data.BusinessObjects
 
 
         /// <summary>
-        /// EnvironmentId is not a DataMember, so on a deserialized Criteria it is null before it is
-        /// parsed here.
+        /// A null or non-Guid EnvironmentId reads as Guid.Empty.
         /// </summary>
         public Guid GetEnvironmentId()
         {

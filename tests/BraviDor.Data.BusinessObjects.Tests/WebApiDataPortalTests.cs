@@ -60,7 +60,7 @@ namespace BraviDor.Data.BusinessObjects.Tests
                 Assert.Equal("remote2", portal.Fetch(Request(machine.GetCriteria())).Result);
                 machine.Delete();
 
-                Assert.Equal(new[] { $"insert remote {environmentId}", $"update remote2 {environmentId}", $"delete {machine.Id} {Guid.Empty} {environmentId}" }, Machine.ServerCalls);
+                Assert.Equal(new[] { $"insert remote {environmentId}", $"update remote2 {environmentId}", $"delete {machine.Id} {environmentId} {environmentId}" }, Machine.ServerCalls);
                 Assert.Throws<Exception>(() => portal.Fetch(Request(machine.GetCriteria())));
             }
             finally
