@@ -16,7 +16,7 @@ namespace BraviDor.Data.BusinessObjects.Client
 {
     /// <summary>
     /// Drives the virtualization server through its web API and receives task progress over a
-    /// SignalR hub; it owns the HttpClient and disposes it.
+    /// SignalR hub; it owns the HttpClient and the hub connection, and disposes them.
     /// </summary>
     public class VMWareWebApiClient : IDisposable
     {
@@ -34,7 +34,14 @@ namespace BraviDor.Data.BusinessObjects.Client
 
         private HttpClient HttpClient { get; set; }
 
+        private HubConnection HubConnection { get; set; }
+
         private IHubProxy HubProxy { get; set; }
+
+        /// <summary>
+        /// The start of the hub connection; calls that register a task await it first.
+        /// </summary>
+        private Task HubStarted { get; set; }
 
         private IList<VirtualMachineTemplate> Templates { get; set; }
 
@@ -53,9 +60,9 @@ namespace BraviDor.Data.BusinessObjects.Client
             _user = user;
             _password = password;
             InitializeHttpClient();
-            // The hub is started without being awaited, so calls that register a task right after
-            // construction can run before the connection is up.
-            InitializeProgressHub(onSendprogressAction, onCompletedAction);
+            // The hub is started without being awaited; calls that register a task await the start,
+            // so they do not run before the connection is up and see a failed start.
+            HubStarted = InitializeProgressHub(onSendprogressAction, onCompletedAction);
         }
         #endregion
 
@@ -159,6 +166,7 @@ namespace BraviDor.Data.BusinessObjects.Client
             string actionRequest = JsonConvert.SerializeObject(virtualMachineInfo);
             // The task is registered on the hub before the request is posted, so progress sent for
             // this task id can be routed back to this client.
+            await HubStarted;
             await HubProxy.Invoke("RegisterTask", taskId);
             string relativeUrl = VMWareWebApiUrl.GetConfigureActionRelativeUrl();
             HttpResponseMessage result = await HttpClient.PostAsync(relativeUrl, new StringContent(actionRequest, Encoding.Unicode, "application/json"));
@@ -189,12 +197,13 @@ namespace BraviDor.Data.BusinessObjects.Client
                 Name = computerName,
                 Template = selectedTemplate,
                 Host = selectedHost.Name,
-                NetworkName = networkName,
+                NetworkName = selectedNetwork.Name,
                 DataStoreName = selectedDataStore.Name,
                 TaskId = taskId
             };
             var vmInfoJson = JsonConvert.SerializeObject(virtualMachineInfo);
 
+            await HubStarted;
             await HubProxy.Invoke("RegisterTask", taskId);
             string relativeUrl = VMWareWebApiUrl.GetCreateActionRelativeUrl();
             HttpResponseMessage result = await HttpClient.PostAsync(relativeUrl, new StringContent(vmInfoJson, Encoding.Unicode, "application/json"));
@@ -216,17 +225,16 @@ namespace BraviDor.Data.BusinessObjects.Client
         }
 
         /// <summary>
-        /// Being async void, a failure to start the hub cannot be caught by the constructor's
-        /// caller.
+        /// A failure to start the hub is thrown by the next call that registers a task.
         /// </summary>
-        private async void InitializeProgressHub(Action<string> onSendprogressAction, Action<string> onCompletedAction)
+        private async Task InitializeProgressHub(Action<string> onSendprogressAction, Action<string> onCompletedAction)
         {
-            HubConnection hub = new HubConnection(VMWareWebApiUrl.BaseAddress.ToString());
-            HubProxy = hub.CreateHubProxy("ProgressHub");
+            HubConnection = new HubConnection(VMWareWebApiUrl.BaseAddress.ToString());
+            HubProxy = HubConnection.CreateHubProxy("ProgressHub");
             HubProxy.On("SendProgress", onSendprogressAction);
             HubProxy.On("OnCompleted", onCompletedAction);
 
-            await hub.Start();
+            await HubConnection.Start();
         }
 
         /// <summary>
@@ -236,6 +244,7 @@ namespace BraviDor.Data.BusinessObjects.Client
         private async Task<string> CreateVMActionRequest(string virtualMachineName)
         {
             Guid taskId = Guid.NewGuid();
+            await HubStarted;
             await HubProxy.Invoke("RegisterTask", taskId);
             var request = new VirtualMachineAction { VmName = virtualMachineName, TaskId = taskId };
             return JsonConvert.SerializeObject(request);
@@ -290,6 +299,8 @@ namespace BraviDor.Data.BusinessObjects.Client
         public void Dispose()
         {
             HttpClient.Dispose();
+            // Disposing the hub connection stops it.
+            HubConnection.Dispose();
         }
 
         #endregion

@@ -15,6 +15,7 @@ namespace BraviDor.Data.BusinessObjects.Tests
     public class VMWareWebApiClientTests
     {
         private readonly VMWareApi _vmWare;
+        private readonly ProgressHub _hub;
         private readonly ConcurrentQueue<string> _progress = new ConcurrentQueue<string>();
         private readonly ConcurrentQueue<string> _completions = new ConcurrentQueue<string>();
         private readonly SemaphoreSlim _completed = new SemaphoreSlim(0);
@@ -22,6 +23,16 @@ namespace BraviDor.Data.BusinessObjects.Tests
         public VMWareWebApiClientTests(StandInFixture standIn)
         {
             _vmWare = standIn.App.Services.GetRequiredService<VMWareApi>();
+            _hub = standIn.Hub;
+        }
+
+        private VMWareWebApiClient NewClient()
+        {
+            return new VMWareWebApiClient("https://vcenter.test/sdk", "admin", "secret", _progress.Enqueue, json =>
+            {
+                _completions.Enqueue(json);
+                _completed.Release();
+            });
         }
 
         /// <summary>
@@ -29,11 +40,7 @@ namespace BraviDor.Data.BusinessObjects.Tests
         /// </summary>
         private async Task<VMWareWebApiClient> Connect()
         {
-            var client = new VMWareWebApiClient("https://vcenter.test/sdk", "admin", "secret", _progress.Enqueue, json =>
-            {
-                _completions.Enqueue(json);
-                _completed.Release();
-            });
+            VMWareWebApiClient client = NewClient();
             await client.ConnectWebApi();
             await client.InitializeHypervisorData();
             return client;
@@ -60,7 +67,7 @@ namespace BraviDor.Data.BusinessObjects.Tests
                 Assert.Equal(VMWareApi.Stopped, vm.State);
                 Assert.Equal("Ubuntu 22.04", vm.Info.Template.Name);
                 Assert.Equal("esx02", vm.Info.Host);
-                Assert.Equal("vm network", vm.Info.NetworkName);
+                Assert.Equal("VM Network", vm.Info.NetworkName);
                 Assert.Equal("ssd01", vm.Info.DataStoreName);
                 Assert.Equal(2, _progress.Count(p => p.Contains("Creating web01")));
                 Assert.Contains("Creating web01", _completions.Single());
@@ -95,6 +102,26 @@ namespace BraviDor.Data.BusinessObjects.Tests
                 Assert.Null(await WaitForCompletion("app02"));
                 Assert.Contains(_progress, p => p.Contains("Powering off app01"));
                 Assert.Contains(_progress, p => p.Contains("Shutting down app01"));
+            }
+        }
+
+        [Fact]
+        public async Task Hub_StartsBeforeTheFirstActionAndStopsOnDispose()
+        {
+            Guid createTaskId;
+            using (VMWareWebApiClient client = await Connect())
+            {
+                await client.CreateVM("hub01", "Ubuntu 22.04", "Backup", "esx01", "ssd01");
+                createTaskId = (await WaitForCompletion("hub01")).Info.TaskId;
+            }
+            // The disposed client's connection no longer receives its task's messages.
+            _hub.OnCompleted(createTaskId.ToString(), "late");
+            Assert.False(await _completed.WaitAsync(TimeSpan.FromSeconds(1)));
+
+            using (VMWareWebApiClient client = NewClient())
+            {
+                await client.StartVM("hub01");
+                Assert.Equal(VMWareApi.Running, (await WaitForCompletion("hub01")).State);
             }
         }
 
