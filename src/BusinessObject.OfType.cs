@@ -172,7 +172,7 @@ namespace BraviDor.Data.BusinessObjects
         // GetProperty returns null for an unknown name, and the call then throws
         // NullReferenceException. This runs the attribute rules directly, without the cached
         // validators.
-        List<ValidationAttribute> validationAttributes = GetType().GetProperty(propertyName).GetCustomAttributes(true).OfType<ValidationAttribute>().ToList();
+        List<ValidationAttribute> validationAttributes = Attribute.GetCustomAttributes(GetType().GetProperty(propertyName), true).OfType<ValidationAttribute>().ToList();
         var validationResult = new ValidationResult();
         foreach (var validator in validationAttributes)
         {

@@ -70,7 +70,8 @@ namespace BraviDor.Data.BusinessObjects.Mapper
 
             if (sourceObj.GetType().IsValueType && targetObj.GetType().IsValueType)
             {
-                targetObj = sourceObj;
+                // The value is converted to the target's type, which SetValue and a typed list need.
+                targetObj = targetObj.GetType().IsEnum ? Enum.ToObject(targetObj.GetType(), sourceObj) : Convert.ChangeType(sourceObj, targetObj.GetType());
                 return;
             }
 
@@ -115,7 +116,8 @@ namespace BraviDor.Data.BusinessObjects.Mapper
                     {
                         targetPropertyType = ResolveAbstractType(sourceObj, sourceProperty);
                     }
-                    valueToMap = Activator.CreateInstance(targetPropertyType, true);
+                    // A nullable target is mapped through its underlying type, whose instance is not null.
+                    valueToMap = Activator.CreateInstance(Nullable.GetUnderlyingType(targetPropertyType) ?? targetPropertyType, true);
                     Map(value, ref valueToMap);
                 }
                 else
@@ -138,7 +140,8 @@ namespace BraviDor.Data.BusinessObjects.Mapper
 
                 foreach (object item in list)
                 {
-                    object targetItem = Activator.CreateInstance(listItemType, true);
+                    // A string has no parameterless constructor; the item itself is kept.
+                    object targetItem = listItemType == typeof(string) ? item : Activator.CreateInstance(Nullable.GetUnderlyingType(listItemType) ?? listItemType, true);
                     Map(item, ref targetItem);
                     targetList.Add(targetItem);
                 }

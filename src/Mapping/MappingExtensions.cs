@@ -1,5 +1,6 @@
 namespace BraviDor.Data.Mapping
 {
+    using System;
     using System.Collections.Generic;
     using System.Linq;
     using System.Reflection;
@@ -14,7 +15,7 @@ namespace BraviDor.Data.Mapping
         /// </summary>
         public static List<MappingAttribute> GetMappingAttributes(this PropertyInfo property)
         {
-            return property.GetCustomAttributes(true).OfType<MappingAttribute>().ToList();
+            return Attribute.GetCustomAttributes(property, true).OfType<MappingAttribute>().ToList();
         }
 
         public static bool ContainsMappingAttributes(this PropertyInfo property)

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using BraviDor.Data.BusinessObjects.Validation.Attributes;
 
@@ -15,11 +16,11 @@ namespace BraviDor.Data.BusinessObjects.Validation
             var result = new ValidationRules();
             // The inherit flag also picks up validation attributes declared on overridden base
             // properties.
-            var properties = validatable.GetType().GetProperties().Where(p => p.IsDefined(typeof(ValidationAttribute), true));
+            var properties = validatable.GetType().GetProperties().Where(p => Attribute.IsDefined(p, typeof(ValidationAttribute), true));
 
             foreach (var property in properties)
             {
-                var attributes = property.GetCustomAttributes(true).OfType<ValidationAttribute>().ToList();
+                var attributes = Attribute.GetCustomAttributes(property, true).OfType<ValidationAttribute>().ToList();
 
                 foreach (var validationAttribute in attributes)
                 {

@@ -30,6 +30,11 @@ namespace BraviDor.Data.BusinessObjects.Tests
             Assert.True(machine.IsPropertyValid("ComputerName").IsValid);
             Assert.False(machine.IsValid());
             Assert.Equal(2, machine.GetBrokenRules(true).Count);
+
+            // An override keeps the validation attribute of the base property.
+            var server = new ServerMachine { ComputerName = "averyveryverylongname" };
+            Assert.False(server.IsPropertyValid("ComputerName").IsValid);
+            Assert.False(server.IsValid());
         }
 
         [Fact]

@@ -14,6 +14,7 @@ namespace BraviDor.Data.BusinessObjects.Tests
             var machine = new Machine { Name = "app", ComputerName = "app01", Notes = "private" };
             machine.Disks.Add(new Disk { Name = "os", Size = "40G" });
             machine.Disks.Add(new Disk { Name = "data", Size = "1T" });
+            machine.Tags.Add("prod");
             var entity = new MachineEntity();
 
             ObjectMapper.From(machine).To(entity);
@@ -26,6 +27,14 @@ namespace BraviDor.Data.BusinessObjects.Tests
             Assert.Equal(new[] { "os:40G", "data:1T" }, entity.Disks.Select(d => $"{d.Name}:{d.Size}"));
             Assert.All(entity.Disks, d => Assert.Same(entity, d.Machine));
             Assert.Equal("app on app01", entity.Summary);
+            // Value types are converted to the target's type, nullable ones included.
+            Assert.Equal(2L, entity.Cores);
+            Assert.Equal(new long?[] { 80 }, entity.Ports);
+            Assert.Equal(new[] { "prod" }, entity.Tags);
+
+            // An override keeps the mapping attribute of the base property.
+            ObjectMapper.From(new ServerMachine { ComputerName = "srv01" }).To(entity);
+            Assert.Equal("srv01", entity.HostName);
         }
 
         [Fact]

@@ -37,7 +37,13 @@ namespace BraviDor.Data.Domain.Tests
 
         [AmStringLength(15)]
         [MappedTo("HostName")]
-        public string ComputerName { get; set; } = "pc01";
+        public virtual string ComputerName { get; set; } = "pc01";
+
+        public int Cores { get; set; } = 2;
+
+        public List<string> Tags { get; set; } = new List<string>();
+
+        public List<int> Ports { get; set; } = new List<int> { 80 };
 
         [MappingIgnore]
         public string Notes { get; set; }
@@ -95,6 +101,15 @@ namespace BraviDor.Data.Domain.Tests
             }
             return new DataPortalResult();
         }
+    }
+
+    /// <summary>
+    /// Overrides ComputerName without repeating its validation attribute.
+    /// </summary>
+    [Serializable]
+    public class ServerMachine : Machine
+    {
+        public override string ComputerName { get; set; }
     }
 
     [Serializable]
@@ -210,6 +225,12 @@ namespace BraviDor.Data.Entities.Tests
         public string Notes { get; set; }
 
         public List<DiskEntity> Disks { get; set; }
+
+        public long? Cores { get; set; }
+
+        public List<string> Tags { get; set; }
+
+        public List<long?> Ports { get; set; }
 
         public string Summary { get; set; }
 
