@@ -34,9 +34,19 @@ namespace BraviDor.Data.BusinessObjects.Utilities
         /// <returns></returns>
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
+            // Version has a type converter on this runtime, so the serializer writes it as text.
+            if (reader.TokenType == JsonToken.String)
+            {
+                return new Version((string)reader.Value);
+            }
             serializer.TypeNameHandling = TypeNameHandling.None;
 
-            var jsonProperties = serializer.Deserialize<Dictionary<string, int>>(reader);
+            // The camel-case serializer settings write the keys in lower case.
+            var jsonProperties = new Dictionary<string, int>(serializer.Deserialize<Dictionary<string, int>>(reader), StringComparer.OrdinalIgnoreCase);
 
             StringBuilder version = new StringBuilder(jsonProperties["Major"].ToString());
             if (jsonProperties["Minor"] >= 0)

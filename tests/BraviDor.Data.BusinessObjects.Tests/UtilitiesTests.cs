@@ -35,6 +35,11 @@ namespace BraviDor.Data.BusinessObjects.Tests
             var settings = AmJsonSerializerSettings.GetDeserializerSettings();
             Assert.Equal(new Version(1, 2, 3, 4), JsonConvert.DeserializeObject<Version>("{\"Major\":1,\"Minor\":2,\"Build\":3,\"Revision\":4}", settings));
             Assert.Equal(new Version(5, 6), JsonConvert.DeserializeObject<Version>("{\"Major\":5,\"Minor\":6,\"Build\":-1,\"Revision\":-1}", settings));
+            // Keys as the camel-case serializer settings write them, and the text form that the
+            // serializer settings give a Version on this runtime.
+            Assert.Equal(new Version(1, 2), JsonConvert.DeserializeObject<Version>("{\"major\":1,\"minor\":2,\"build\":-1,\"revision\":-1}", settings));
+            string json = JsonConvert.SerializeObject(new Version(7, 8, 9), AmJsonSerializerSettings.GetSerializerSettings());
+            Assert.Equal(new Version(7, 8, 9), JsonConvert.DeserializeObject<Version>(json, settings));
         }
 
         [Fact]
