@@ -77,9 +77,9 @@ namespace BraviDor.Data.BusinessObjects.Client
                 // relative layout under the upload root, file name included, is rebuilt from these
                 // parts.
                 List<string> directoryParts = fileInfo.FullName.Split(Path.DirectorySeparatorChar).ToList();
-                // Finds the first part equal to the root folder's name, so a parent folder with
-                // the same name earlier in the path would be matched instead.
-                int folderStartIndex = directoryParts.FindIndex(p => p == folderInfo.Name);
+                // The root folder is the last part of the upload folder's own path, also when a
+                // parent folder has the same name.
+                int folderStartIndex = folderInfo.FullName.TrimEnd(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar).Length - 1;
                 string[] sourceFilePathParts = directoryParts.Where((t, i) => i >= folderStartIndex).ToArray();
                 // The root part is swapped for the Guid-suffixed name so the copied tree lands
                 // under a unique top folder.

@@ -22,6 +22,8 @@ namespace BraviDor.Data.BusinessObjects.Client
 
         protected CancellationToken CancellationToken { get; set; }
 
+        protected HubConnection HubConnection { get; set; }
+
         protected IHubProxy HubProxy { get; set; }
 
         protected bool IsTaskCompleted { get; set; }
@@ -52,11 +54,13 @@ namespace BraviDor.Data.BusinessObjects.Client
 
         protected void ConnectToSignalRHub()
         {
-            var hub = new HubConnection(DataPortalWebApiUrl.BaseAddress.ToString());
-            HubProxy = hub.CreateHubProxy("ProgressHub");
+            // A connection replaced on reconnect is disposed, which stops it.
+            HubConnection?.Dispose();
+            HubConnection = new HubConnection(DataPortalWebApiUrl.BaseAddress.ToString());
+            HubProxy = HubConnection.CreateHubProxy("ProgressHub");
             // Blocks until the connection is up, so the handlers below are attached to a started
             // connection.
-            hub.Start().Wait();
+            HubConnection.Start().Wait();
             HubProxy.On<string>("SendProgress", OnProgressSent);
             HubProxy.On<string>("OnCompleted", OnCompleted);
         }
@@ -112,13 +116,20 @@ namespace BraviDor.Data.BusinessObjects.Client
 
         /// <summary>
         /// Polls every 500 ms until OnCompleted sets the flag; cancelling the token ends the wait
-        /// by throwing from Task.Delay.
+        /// by throwing from Task.Delay. Either way the hub connection is stopped.
         /// </summary>
         public async Task Wait()
         {
-            while (!IsTaskCompleted)
+            try
             {
-                await Task.Delay(500, CancellationToken);
+                while (!IsTaskCompleted)
+                {
+                    await Task.Delay(500, CancellationToken);
+                }
+            }
+            finally
+            {
+                HubConnection?.Stop();
             }
         }
     }
