@@ -104,7 +104,7 @@ namespace BraviDor.Data.Domain.Tests
     }
 
     /// <summary>
-    /// Overrides ComputerName without repeating its validation attribute.
+    /// Overrides ComputerName without repeating its validation and mapping attributes.
     /// </summary>
     [Serializable]
     public class ServerMachine : Machine
