@@ -28,7 +28,7 @@ namespace BraviDor.Data.BusinessObjects.Validation.Rules
             // Example: Guid.Empty fails, and any other Guid passes.
             if (propertyValue.Value== Guid.Empty)
             {
-                result.AddErrorMessage(string.Format("Property \"{0}\" cannot be empty", propertyName));
+                result.AddErrorMessage(string.Format(AmValidationErrorMessage.PropertyCantBeEmpty, propertyName));
             }
 
             return result;

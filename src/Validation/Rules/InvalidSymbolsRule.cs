@@ -45,7 +45,7 @@ namespace BraviDor.Data.BusinessObjects.Validation.Rules
 
             if (validationResult)
             {
-                result.AddErrorMessage(string.Format("Property \"{0}\" has invalid symbols \"{1}\"", propertyName, _invalidSymbols));
+                result.AddErrorMessage(string.Format(AmValidationErrorMessage.PropertyHasFollowingInvalidSymbols, propertyName, _invalidSymbols));
             }
 
             return result;

@@ -27,7 +27,7 @@ namespace BraviDor.Data.BusinessObjects.Validation.Rules
             // A list with items passes regardless of what the items are.
             if (propertyValue.Count == 0)
             {
-                result.AddErrorMessage(string.Format("Property \"{0}\" cannot be empty", propertyName));
+                result.AddErrorMessage(string.Format(AmValidationErrorMessage.PropertyCantBeEmpty, propertyName));
             }
 
             return result;

@@ -40,7 +40,7 @@ namespace BraviDor.Data.BusinessObjects.Validation.Rules
 
             if (!validationResult)
             {
-                result.AddErrorMessage(string.Format("Property \"{0}\" has invalid symbols", propertyName));
+                result.AddErrorMessage(string.Format(AmValidationErrorMessage.PropertyHasInvalidSymbols, propertyName));
             }
 
             return result;

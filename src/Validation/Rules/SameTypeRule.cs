@@ -50,7 +50,7 @@ namespace BraviDor.Data.BusinessObjects.Validation.Rules
             // Exact equality only: a derived type fails where the base type is expected.
             if (propertyType != _validType)
             {
-                result.AddErrorMessage(string.Format("Property's \"{0}\" type \"{1}\" is invalid. Should be of type \"{2}\".", propertyName,
+                result.AddErrorMessage(string.Format(AmValidationErrorMessage.PropertyHasInvalidType, propertyName,
                                                      propertyType.FullName, _validType));
             }
 

@@ -40,7 +40,7 @@ namespace BraviDor.Data.BusinessObjects.Validation.Rules
 
             if (!IsStringLengthAllowed(propertyValue))
             {
-                result.AddErrorMessage(string.Format("Property \"{0}\" can not be longer than \"{1}\" characters", propertyName, MaxStringLength));
+                result.AddErrorMessage(string.Format(AmValidationErrorMessage.PropertyStringTooLong, propertyName, MaxStringLength));
             }
 
             return result;

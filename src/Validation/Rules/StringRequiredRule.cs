@@ -16,7 +16,7 @@ namespace BraviDor.Data.BusinessObjects.Validation.Rules
             // Whitespace-only strings pass; only null or "" fail.
             if (string.IsNullOrEmpty(propertyValue))
             {
-                result.AddErrorMessage(string.Format("Property \"{0}\" cannot be empty", propertyName));
+                result.AddErrorMessage(string.Format(AmValidationErrorMessage.PropertyCantBeEmpty, propertyName));
             }
 
             return result;
