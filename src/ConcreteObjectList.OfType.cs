@@ -43,9 +43,9 @@ namespace BraviDor.Data.BusinessObjects
         protected virtual void Update()
         {
             // Saves in list order, and a failure stops the loop, leaving later items unsaved.
-            foreach (var B in this)
+            foreach (var child in this)
             {
-                B.Save();
+                child.Save();
             }
         }
 

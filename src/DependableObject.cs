@@ -54,7 +54,7 @@ namespace BraviDor.Data.BusinessObjects
         /// Dependable objects are never stored on their own through the data portal; every portal
         /// operation throws.
         /// </summary>
-        protected override void DeleteInObject(Criteria obj)
+        protected override void DeleteInObject(Criteria criteria)
         {
             throw new NotSupportedException();
         }

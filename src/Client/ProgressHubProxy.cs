@@ -67,8 +67,8 @@ namespace BraviDor.Data.BusinessObjects.Client
 
         protected void OnProgressSent(string progressJson)
         {
-            var progressEventArgs = JsonConvert.DeserializeObject<ProgressInfo>(progressJson);
-            Progress.Report(progressEventArgs);
+            var progressInfo = JsonConvert.DeserializeObject<ProgressInfo>(progressJson);
+            Progress.Report(progressInfo);
         }
 
         protected virtual void OnCompleted(string resultJson)

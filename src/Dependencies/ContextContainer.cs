@@ -48,14 +48,14 @@ namespace BraviDor.Data.BusinessObjects.Dependencies
             return null;
         }
 
-        internal void RegisterContext(Type contexType, object obj)
+        internal void RegisterContext(Type contextType, object obj)
         {
-            if (_dependencies.ContainsKey(contexType))
+            if (_dependencies.ContainsKey(contextType))
             {
-                _dependencies.Remove(contexType);
+                _dependencies.Remove(contextType);
             }
 
-            _dependencies.Add(contexType, obj);
+            _dependencies.Add(contextType, obj);
         }
 
         internal ContextContainer Clone()

@@ -191,10 +191,10 @@ namespace BraviDor.Data.BusinessObjects.Mapper
         /// <returns>Type of the list item.</returns>
         private static Type GetListItemType(PropertyInfo property)
         {
-            Type interfaze = property.PropertyType.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>));
-            if (interfaze != null)
+            Type listInterface = property.PropertyType.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>));
+            if (listInterface != null)
             {
-                return interfaze.GetGenericArguments()[0];
+                return listInterface.GetGenericArguments()[0];
             }
             return null;
         }

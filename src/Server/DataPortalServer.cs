@@ -27,13 +27,13 @@ namespace BraviDor.Data.BusinessObjects.Server
         {
             DataPortalResult result = new DataPortalResult();
 
-            ICreatable createable = req.Request as ICreatable;
-            if (createable == null)
+            ICreatable creatable = req.Request as ICreatable;
+            if (creatable == null)
             {
                 throw new InvalidArgumentException(string.Format(InvalidArgumentExceptionMessage, nameof(ICreatable)));
             }
 
-            result.Result = createable.CreateInDataPortal(req.Request, req.ContextInfo.EnvironmentId);
+            result.Result = creatable.CreateInDataPortal(req.Request, req.ContextInfo.EnvironmentId);
         }
 
         /// <summary>
@@ -45,11 +45,11 @@ namespace BraviDor.Data.BusinessObjects.Server
         {
             Criteria criteria = GetCriteriaFromRequest(req);
 
-            var businessobject = System.Activator.CreateInstance(criteria.GetContainedType(), true);
-            SetEnvironmentInfoAfterActivation(req, businessobject);
+            var businessObject = System.Activator.CreateInstance(criteria.GetContainedType(), true);
+            SetEnvironmentInfoAfterActivation(req, businessObject);
 
-            IFetchable fetchable = businessobject as IFetchable;
-            if (!(businessobject is IFetchable))
+            IFetchable fetchable = businessObject as IFetchable;
+            if (!(businessObject is IFetchable))
             {
                 throw new InvalidArgumentException(string.Format(InvalidArgumentExceptionMessage, nameof(IFetchable)));
             }
@@ -82,11 +82,11 @@ namespace BraviDor.Data.BusinessObjects.Server
         {
             Criteria criteria = GetCriteriaFromRequest(req);
 
-            var businessobject = System.Activator.CreateInstance(criteria.GetContainedType(), true);
-            SetEnvironmentInfoAfterActivation(req, businessobject);
+            var businessObject = System.Activator.CreateInstance(criteria.GetContainedType(), true);
+            SetEnvironmentInfoAfterActivation(req, businessObject);
 
-            IDeletable deletable = businessobject as IDeletable;
-            if (!(businessobject is IDeletable))
+            IDeletable deletable = businessObject as IDeletable;
+            if (!(businessObject is IDeletable))
             {
                 throw new InvalidArgumentException(string.Format(InvalidArgumentExceptionMessage, nameof(IDeletable)));
             }

@@ -40,10 +40,10 @@ namespace BraviDor.Data.BusinessObjects.Validation.Rules
 
             // True means at least one forbidden character was found, which makes the property
             // invalid.
-            bool validationResult = propertyValue.IndexOfAny(_invalidSymbolsArray) > -1;
+            bool containsInvalidSymbols = propertyValue.IndexOfAny(_invalidSymbolsArray) > -1;
             var result = new ValidationResult();
 
-            if (validationResult)
+            if (containsInvalidSymbols)
             {
                 result.AddErrorMessage(string.Format(AmValidationErrorMessage.PropertyHasFollowingInvalidSymbols, propertyName, _invalidSymbols));
             }

@@ -35,10 +35,10 @@ namespace BraviDor.Data.BusinessObjects.Validation.Rules
 
             // IsMatch finds a match anywhere in the string unless the pattern is anchored;
             // example: "a" passes for the value "cat".
-            bool validationResult = Regex.IsMatch(propertyValue, _regex);
+            bool isMatch = Regex.IsMatch(propertyValue, _regex);
             var result = new ValidationResult();
 
-            if (!validationResult)
+            if (!isMatch)
             {
                 result.AddErrorMessage(string.Format(AmValidationErrorMessage.PropertyHasInvalidSymbols, propertyName));
             }
