@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BraviDor.Data.BusinessObjects.Cache;
-using BraviDor.Data.BusinessObjects.Client;
-using BraviDor.Data.BusinessObjects.Server.ServiceContracts;
 using BraviDor.Data.BusinessObjects.Validation;
 using BraviDor.Data.BusinessObjects.Validation.Attributes;
-using BraviDor.Data.BusinessObjects.Validation.Rules;
-using BraviDor.Data.Types;
 
 namespace BraviDor.Data.BusinessObjects
 {

@@ -1,11 +1,5 @@
 using System;
-using System.Linq;
-using BraviDor.Data.BusinessObjects.Client;
-using BraviDor.Data.BusinessObjects.Server.ServiceContracts;
-using BraviDor.Data.BusinessObjects.Validation;
 using BraviDor.Data.BusinessObjects.Validation.Attributes;
-using BraviDor.Data.Types;
-using Newtonsoft.Json;
 
 namespace BraviDor.Data.BusinessObjects
 {

@@ -2,9 +2,6 @@ using BraviDor.Data.BusinessObjects.Cache;
 using BraviDor.Data.BusinessObjects.Client;
 using BraviDor.Data.BusinessObjects.Exceptions;
 using BraviDor.Data.BusinessObjects.Locking;
-using BraviDor.Data.BusinessObjects.Server.ServiceContracts;
-using BraviDor.Data.Exceptions;
-using BraviDor.Data.Types;
 
 namespace BraviDor.Data.BusinessObjects
 {

@@ -1,6 +1,4 @@
-using BraviDor.Data.BusinessObjects.Server.ServiceContracts;
 using System;
-using System.Collections.Generic;
 
 namespace BraviDor.Data.BusinessObjects
 {

@@ -1,5 +1,3 @@
-using BraviDor.Data.BusinessObjects.Exceptions;
-
 using BraviDor.Data.BusinessObjects.Server.ServiceContracts;
 
 using System;

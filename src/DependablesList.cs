@@ -1,4 +1,3 @@
-using BraviDor.Data.BusinessObjects.Exceptions;
 using System;
 using System.Linq;
 

@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Threading;
 using System.Threading.Tasks;
 using BraviDor.Data.Api;
-using BraviDor.Data.BusinessObjects.Cache;
-using BraviDor.Data.BusinessObjects.Server;
-using BraviDor.Data.BusinessObjects.Server.ServiceContracts;
 using BraviDor.Data.Threading;
 
 namespace BraviDor.Data.BusinessObjects.Client

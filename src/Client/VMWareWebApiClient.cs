@@ -1,6 +1,4 @@
 using BraviDor.Data.Api;
-using BraviDor.Data.EventArgs;
-using BraviDor.Data.Threading;
 using BraviDor.Hypervisor.Entities;
 using Microsoft.AspNet.SignalR.Client;
 using Newtonsoft.Json;

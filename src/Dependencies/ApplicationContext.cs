@@ -1,9 +1,5 @@
 namespace BraviDor.Data.BusinessObjects.Dependencies
 {
-    using BraviDor.Data.BusinessObjects.Client;
-    using BraviDor.Data.BusinessObjects.Server;
-    using BraviDor.Data.BusinessObjects.Validation;
-
     /// <summary>
     /// Application Context.
     /// </summary>

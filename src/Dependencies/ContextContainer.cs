@@ -2,8 +2,6 @@ namespace BraviDor.Data.BusinessObjects.Dependencies
 {
     using System;
     using System.Collections.Generic;
-
-    using BraviDor.Data.BusinessObjects.Client;
     using BraviDor.Data.BusinessObjects.Server;
     using BraviDor.Data.BusinessObjects.Validation;
 

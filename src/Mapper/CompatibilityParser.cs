@@ -1,7 +1,5 @@
 namespace BraviDor.Data.BusinessObjects.Mapper
 {
-    using System;
-
     /// <summary>
     /// Determines the type of an object.
     /// </summary>

@@ -2,7 +2,6 @@ namespace BraviDor.Data.BusinessObjects.Mapper
 {
     using System;
     using System.Collections;
-    using System.Collections.Generic;
 
 
     /// <summary>

@@ -1,7 +1,6 @@
 namespace BraviDor.Data.BusinessObjects.Mapper
 {
     using System.Collections;
-    using System.Collections.Generic;
     using System.Linq;
     using System.Reflection;
 

@@ -7,7 +7,6 @@ namespace BraviDor.Data.BusinessObjects.Server
 
     using BraviDor.Data.BusinessObjects.Actions;
     using BraviDor.Data.BusinessObjects.Exceptions;
-    using BraviDor.Data.BusinessObjects.Mapper;
     using BraviDor.Data.BusinessObjects.Server.Crud;
     using BraviDor.Data.BusinessObjects.Server.ServiceContracts;
     using BraviDor.Data.Threading;

@@ -1,7 +1,6 @@
 namespace BraviDor.Data.BusinessObjects.Utilities
 {
     using Newtonsoft.Json;
-    using Newtonsoft.Json.Serialization;
 
     /// <summary>
     /// AM Json settings

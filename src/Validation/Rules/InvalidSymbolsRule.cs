@@ -1,4 +1,3 @@
-using System;
 using BraviDor.Data.Exceptions;
 
 namespace BraviDor.Data.BusinessObjects.Validation.Rules
