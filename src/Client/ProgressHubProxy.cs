@@ -75,8 +75,7 @@ namespace BraviDor.Data.BusinessObjects.Client
         {
             // Deserializing to an interface type relies on the type information in the JSON,
             // which the product's deserializer settings read.
-            var result = JsonConvert.DeserializeObject<IAmTaskResult>(resultJson, AmJsonSerializerSettings.GetDeserializerSettings());
-            TaskResult = result;
+            TaskResult = JsonConvert.DeserializeObject<IAmTaskResult>(resultJson, AmJsonSerializerSettings.GetDeserializerSettings());
             IsTaskCompleted = true;
         }
 

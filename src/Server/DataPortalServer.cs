@@ -44,7 +44,7 @@ namespace BraviDor.Data.BusinessObjects.Server
         {
             Criteria criteria = GetCriteriaFromRequest(req);
 
-            var businessObject = System.Activator.CreateInstance(criteria.GetContainedType(), true);
+            var businessObject = Activator.CreateInstance(criteria.GetContainedType(), true);
             SetEnvironmentInfoAfterActivation(req, businessObject);
 
             IFetchable fetchable = businessObject as IFetchable;
@@ -81,7 +81,7 @@ namespace BraviDor.Data.BusinessObjects.Server
         {
             Criteria criteria = GetCriteriaFromRequest(req);
 
-            var businessObject = System.Activator.CreateInstance(criteria.GetContainedType(), true);
+            var businessObject = Activator.CreateInstance(criteria.GetContainedType(), true);
             SetEnvironmentInfoAfterActivation(req, businessObject);
 
             IDeletable deletable = businessObject as IDeletable;

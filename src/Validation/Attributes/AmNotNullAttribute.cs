@@ -6,7 +6,7 @@ namespace BraviDor.Data.BusinessObjects.Validation.Attributes
     /// <summary>
     /// [NotNull attribute]: a value cannot be null.
     /// </summary>
-    [AttributeUsage((AttributeTargets.Property | AttributeTargets.Field))]
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
     public class AmNotNullAttribute : ValidationAttribute
     {
         /// <summary>
