@@ -92,8 +92,7 @@ namespace BraviDor.Data.BusinessObjects
         /// </summary>
         public void Add(B dependable)
         {
-
-                                    BeforeAdding(dependable);
+            BeforeAdding(dependable);
             base.Add(dependable);
         }
 
